@@ -13,7 +13,7 @@ namespace System
         /// <summary>
         /// Wirft eine Exception wenn angegebenes Argument null ist
         /// </summary>
-        public static void ThrowIfNull(object value, string argumentName)
+        public static void ThrowIfNull(this object value, string argumentName = null)
         {
             if (value == null)
             {
