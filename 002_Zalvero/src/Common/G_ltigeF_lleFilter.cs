@@ -1,5 +1,5 @@
 using Zalvero.Common.Data;
-using Zalvero.DataStorage.Leistungsdaten;
+using static Zalvero.DataStorage.Leistungsdaten;
 using System;
 using System.Globalization;
 

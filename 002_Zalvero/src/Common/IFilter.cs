@@ -1,4 +1,4 @@
-using Zalvero.DataStorage.Leistungsdaten;
+using static Zalvero.DataStorage.Leistungsdaten;
 
 namespace Zalvero.Common;
 

@@ -1,5 +1,5 @@
 using System;
-using Zalvero.DataStorage.Leistungsdaten;
+using static Zalvero.DataStorage.Leistungsdaten;
 using System.Collections.Generic;
 using System.Data;
 

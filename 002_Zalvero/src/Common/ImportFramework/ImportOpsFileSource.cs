@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using Zalvero.Formate.Paragraph21;
-using Zalvero.DataStorage.Leistungsdaten;
+using static Zalvero.DataStorage.Leistungsdaten;
 
 namespace Zalvero.Common.ImportFramework
 {
