@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 using System.Linq;
-using Zalvero.Utility;
 using JetBrains.Annotations;
 
 namespace Zalvero.Common.Data.Expressions;
@@ -321,8 +320,15 @@ public class Expression : IEquatable<Expression>
         }
         else
         {
+            var rightText = Right.ToString(dialect, normalize);
+            // "b - -2" is written "b-(-2)", as "--" starts an SQL comment.
+            if (Operator == ExpressionOperator.Minus && rightText.StartsWith("-"))
+            {
+                rightText = "(" + rightText + ")";
+            }
+
             text = string.Format(CultureInfo.InvariantCulture, "{0}{1}{2}", Left.ToString(dialect, normalize),
-                ExpressionOperatorString(Operator), Right.ToString(dialect, normalize));
+                ExpressionOperatorString(Operator), rightText);
         }
 
         if (StringKlammern())

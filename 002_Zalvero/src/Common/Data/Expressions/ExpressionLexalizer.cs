@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Zalvero.Utility;
 
 namespace Zalvero.Common.Data.Expressions
 {

@@ -158,9 +158,9 @@ namespace Zalvero.Common.Data.Expressions
 
         /// <summary>
         /// Folds a list without parentheses down to one token. Each pass reduces the first
-        /// occurrence of the highest-ranked operator present, in the order AND, OR, *, /, +, -. For
-        /// example, "a OR b AND c" becomes "a OR (b AND c)". Throws if no operator can be reduced
-        /// while more than one token remains.
+        /// occurrence of the highest-ranked operator present, in the order AND, OR, * and /, + and
+        /// -. For example, "a OR b AND c" becomes "a OR (b AND c)" and "a - b + c" becomes
+        /// "(a - b) + c". Throws if no operator can be reduced while more than one token remains.
         /// </summary>
         public Expression IntoExpressionCore()
         {
@@ -179,19 +179,11 @@ namespace Zalvero.Common.Data.Expressions
                 {
                     continue;
                 }
-                if (ErsteVerknüpfungDurchExpressionErsetzen(ExpressionTokenType.Multiply, ExpressionOperator.Multiplication))
+                if (ErsteVerknüpfungDurchExpressionErsetzen(ExpressionTokenType.Multiply, ExpressionOperator.Multiplication, ExpressionTokenType.Divide, ExpressionOperator.Division))
                 {
                     continue;
                 }
-                if (ErsteVerknüpfungDurchExpressionErsetzen(ExpressionTokenType.Divide, ExpressionOperator.Division))
-                {
-                    continue;
-                }
-                if (ErsteVerknüpfungDurchExpressionErsetzen(ExpressionTokenType.Plus, ExpressionOperator.Plus))
-                {
-                    continue;
-                }
-                if (ErsteVerknüpfungDurchExpressionErsetzen(ExpressionTokenType.Minus, ExpressionOperator.Minus))
+                if (ErsteVerknüpfungDurchExpressionErsetzen(ExpressionTokenType.Plus, ExpressionOperator.Plus, ExpressionTokenType.Minus, ExpressionOperator.Minus))
                 {
                     continue;
                 }
@@ -206,15 +198,20 @@ namespace Zalvero.Common.Data.Expressions
         /// <summary>
         /// Replaces the leftmost "left op right" triple with one Vergleich token. The loop skips
         /// the first and last positions so that both neighbours exist. An operator at either end is
-        /// therefore never reduced.
+        /// therefore never reduced. With a second type, the leftmost of both is reduced.
         /// </summary>
         private bool ErsteVerknüpfungDurchExpressionErsetzen(ExpressionTokenType tokenType, ExpressionOperator expressionOperator)
         {
+            return ErsteVerknüpfungDurchExpressionErsetzen(tokenType, expressionOperator, tokenType, expressionOperator);
+        }
+
+        private bool ErsteVerknüpfungDurchExpressionErsetzen(ExpressionTokenType tokenType, ExpressionOperator expressionOperator, ExpressionTokenType tokenType2, ExpressionOperator expressionOperator2)
+        {
             for (var i = 1; i < Count - 1; i++)
             {
-                if (this[i].Type == tokenType)
+                if (this[i].Type == tokenType || this[i].Type == tokenType2)
                 {
-                    var other = ExpressionToken.Vergleich(new Expression { Operator = expressionOperator, Left = this[i - 1].Expression, Right = this[i + 1].Expression });
+                    var other = ExpressionToken.Vergleich(new Expression { Operator = this[i].Type == tokenType ? expressionOperator : expressionOperator2, Left = this[i - 1].Expression, Right = this[i + 1].Expression });
                     RemoveRange(i - 1, 3);
                     Insert(i - 1, other);
                     return true;

@@ -148,7 +148,7 @@ namespace Zalvero.Common.Data.Expressions
 
         /// <summary>
         /// Merges a minus operator with the value after it into one negative value, e.g. "- 5"
-        /// becomes "-5", unless a field name comes before the minus.
+        /// becomes "-5", unless a field name, a value or ')' comes before the minus.
         /// </summary>
         public static TokenCollection NegativeNumbers(TokenCollection tokens)
         {
@@ -164,9 +164,9 @@ namespace Zalvero.Common.Data.Expressions
                         && theList[i].IsMinus
                         && theList[i + 1].Type == TokenType.Wert)
                     {
-                        // A minus after a field name is treated as subtraction and kept apart; a
-                        // minus at the very start always merges.
-                        if (i <= 0 || theList[i - 1].Type != TokenType.Feldname)
+                        // A minus after a field name, a value or ')' is a subtraction and kept
+                        // apart; a minus at the very start always merges.
+                        if (i <= 0 || (theList[i - 1].Type != TokenType.Feldname && theList[i - 1].Type != TokenType.Wert && theList[i - 1].Type != TokenType.KlammerZu))
                         {
                             var num = theList[i + 1];
                             theList.RemoveAt(i + 1);

@@ -22,7 +22,7 @@ public class TrueFalseToBooleanColumnMapping : DataColumnMapping
     public override bool HasSourceValue(DataRow row)
     {
         Guard.ThrowIfNull(row, nameof(row));
-        // Only a database null counts as no value. An empty string still maps, but to null.
+        // Only a database null counts as no value. An empty string still maps, but to DBNull.
         return !row.IsNull(SqlHelper.UnquoteName(this.SourceFieldName));
     }
 
@@ -32,9 +32,7 @@ public class TrueFalseToBooleanColumnMapping : DataColumnMapping
         var sourceValue = Convert.ToString(row[SqlHelper.UnquoteName(this.SourceFieldName)]);
         if (string.IsNullOrEmpty(sourceValue))
         {
-            // Returns null for an empty string, which CopyValues writes to the target field as-is
-            // rather than as DBNull.
-            return null;
+            return DBNull.Value;
         }
         else
         {
@@ -62,7 +60,7 @@ public class TrueFalseToBooleanColumnMapping : DataColumnMapping
         var sourceValue = Convert.ToString(row.GetValue(index));
         if (string.IsNullOrEmpty(sourceValue))
         {
-            return null;
+            return DBNull.Value;
         }
         else
         {

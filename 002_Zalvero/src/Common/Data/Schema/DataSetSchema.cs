@@ -52,13 +52,13 @@ namespace Zalvero.Common.Data.Schema
         #region PrimaryKey
 
         /// <summary>
-        /// Registers the key under the fixed name "PrimaryKey"; an empty key array still adds a
-        /// primary index with no columns.
+        /// Registers the key under the fixed name "PrimaryKey"; a table without key columns gets no
+        /// primary index.
         /// </summary>
         private void LoadPrimaryKey(DataTable table)
         {
 
-            if (table.PrimaryKey == null)
+            if (table.PrimaryKey.Length == 0)
             {
                 return;
             }

@@ -147,7 +147,7 @@ namespace Zalvero.Common.Data.Schema
                     {
                         yield return expectedTable.Name + " mit/ohne Primärschlüssel";
                     }
-                    if (expectedTable.HasPrimaryKey)
+                    else if (expectedTable.HasPrimaryKey)
                     {
                         SchemaIndex expectedPrimaryKey = expectedTable.PrimaryKey;
                         SchemaIndex primaryKey = Tables[expectedTable.Name].PrimaryKey;

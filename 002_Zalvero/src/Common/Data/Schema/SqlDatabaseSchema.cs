@@ -52,13 +52,13 @@ public class SqlDatabaseSchema : DatabaseSchema
                             var columnName = SqlHelper.ReadString(rdr, "COLUMN_NAME");
                             var dataType = SqlHelper.ReadString(rdr, "DATA_TYPE");
                             // CHARACTER_MAXIMUM_LENGTH is null for types without a character
-                            // length, and those are stored as length 0.
+                            // length, and those are stored as length -1, as a DataColumn has.
                             var maxLength = SqlHelper.ReadNullableInt32(rdr, "CHARACTER_MAXIMUM_LENGTH");
                             var nullable = SqlHelper.ReadString(rdr, "IS_NULLABLE");
 
                             // An unlisted DATA_TYPE makes GetDataType throw, which stops the whole
                             // schema read.
-                            base.AddColumn(tableName, columnName, GetDataType(dataType), maxLength ?? 0, (nullable == "YES"));
+                            base.AddColumn(tableName, columnName, GetDataType(dataType), maxLength ?? -1, (nullable == "YES"));
                         }
                     }
                 }
@@ -119,8 +119,8 @@ public class SqlDatabaseSchema : DatabaseSchema
     }
 
     /// <summary>
-    /// Maps a SQL Server type name to the CLR type used for the column. float maps to float here,
-    /// and time maps to DateTime.
+    /// Maps a SQL Server type name to the CLR type used for the column. float maps to double, as
+    /// MsSqlDialect writes double as FLOAT, and time maps to DateTime.
     /// </summary>
     private static Type GetDataType(string dataType)
     {
@@ -162,7 +162,7 @@ public class SqlDatabaseSchema : DatabaseSchema
         }
         if (dataType == "float")
         {
-            return typeof(float);
+            return typeof(double);
         }
         if (dataType == "image")
         {
