@@ -136,4 +136,14 @@ namespace Zalvero.Common.Kataloge
 
         string VierstellerKlartext(string hd4);
     }
+
+    public interface IProzedurenKatalog : IKatalog
+    {
+        /// <summary>
+        /// Ruft die Klartextbezeichnung eines Prozedurcodes ab.
+        /// </summary>
+        /// <param name="code">Prozedurcode.</param>
+        /// <returns>Klartextbezeichnung oder EmptyString, wenn Code nicht gefunden wurde.</returns>
+        string Klartext(ProzedurCode code);
+    }
 }

@@ -1,0 +1,9 @@
+namespace Zalvero.Grouper
+{
+    /// <summary>
+    /// Grouper-Ergebnis (GDX) zu einer Diagnose
+    /// </summary>
+    public interface IGdxInfo
+    {
+    }
+}
