@@ -9,8 +9,8 @@ namespace Zalvero.Grouper
     {
         /// <summary>
         /// Copies the fields of an existing result. Since the base constructor runs again with the
-        /// same TypHaupt, a type-8 result would have its already cut weight cut a second time. erg
-        /// must not be null.
+        /// same TypHaupt, a type-8 weight is handed on uncut, so it is cut only once. erg must not
+        /// be null.
         /// </summary>
         public GewichtungsErgebnisExtended(
             GewichtungsErgebnis erg,
@@ -21,7 +21,7 @@ namespace Zalvero.Grouper
             int entlassgrund,
             int aufnahmeart,
             IDrgSpezifikation spec)
-            : this(erg.Effektivgewicht,
+            : this(erg.TypHaupt == 8 ? erg.Effektivgewicht / FaktorBelegarztHonorarvertrag : erg.Effektivgewicht,
                 erg.Relativgewicht,
                 erg.Kategorie,
                 erg.Tage,

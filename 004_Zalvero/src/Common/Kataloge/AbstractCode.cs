@@ -469,7 +469,9 @@ namespace Zalvero.Common.Kataloge
             var result = new ReadCodeCollectionXmlResult(maxCodes);
 
             bool inNode = false;
-            while (reader.Read())
+            // The node the reader stands on is looked at first: without whitespace before it, the
+            // caller's ReadElementString leaves the reader on the start tag of nodeName.
+            for (bool gelesen = reader.NodeType != XmlNodeType.None || reader.Read(); gelesen; gelesen = reader.Read())
             {
                 if (reader.Name == nodeName)
                 {
@@ -496,10 +498,10 @@ namespace Zalvero.Common.Kataloge
                 }
                 else if (inNode && reader.NodeType == XmlNodeType.Element)
                 {
-                    // Children without a valid integer Nummer are skipped, and the code's Nummer
-                    // is its key in the result.
+                    // Children without an integer Nummer from 1 to maxCodes are skipped, and the
+                    // code's Nummer is its key in the result.
                     int n = GetCodeNummer(reader);
-                    if (n != -1)
+                    if (n >= 1 && n <= maxCodes)
                     {
                         // Lokalisation and Datum must be read while the reader still sits on the
                         // element, because ReadString moves past its attributes.

@@ -134,8 +134,9 @@ namespace Zalvero.Common.Kataloge
             AbteilungCodeCollectionXmlResult r = new AbteilungCodeCollectionXmlResult();
             bool inNode = false;
             // Reads forward until the end tag of nodeName; every element between the start and end
-            // tag counts as one entry, whatever its name.
-            while (reader.Read())
+            // tag counts as one entry, whatever its name. The node the reader stands on is looked
+            // at first, as it may already be the start tag.
+            for (bool gelesen = reader.NodeType != XmlNodeType.None || reader.Read(); gelesen; gelesen = reader.Read())
             {
                 if (reader.Name == nodeName)
                 {

@@ -16,7 +16,7 @@ namespace Zalvero.Common.Kataloge
     {
         /// <summary>
         /// The arrays are indexed from 0 while codeNr starts at 1; a codeNr of 0 or above maxCodes
-        /// throws IndexOutOfRangeException.
+        /// throws IndexOutOfRangeException, so ReadCodeCollectionXml skips such entries.
         /// </summary>
         private readonly string[] _codes;
         private readonly string[] _lokalisationen;

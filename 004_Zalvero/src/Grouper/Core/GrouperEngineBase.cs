@@ -61,7 +61,7 @@ namespace Zalvero.Grouper.Core
 				return false;
 			if ( !int.TryParse ( s.Substring ( 6, 2 ), out int tag ) )
 				return false;
-			if ( tag < 1 || tag > System.DateTime.DaysInMonth ( jahr, monat ) )
+			if ( jahr < 1 || tag < 1 || tag > System.DateTime.DaysInMonth ( jahr, monat ) )
 				return false;
 
 			dateTime = new DateTime ( jahr, monat, tag );
@@ -88,7 +88,7 @@ namespace Zalvero.Grouper.Core
 				return false;
 			if ( !int.TryParse ( s.Substring ( 6, 2 ), out int tag ) )
 				return false;
-			if ( tag < 1 || tag > System.DateTime.DaysInMonth ( jahr, monat ) )
+			if ( jahr < 1 || tag < 1 || tag > System.DateTime.DaysInMonth ( jahr, monat ) )
 				return false;
 
 			dateTime = new DateTime ( jahr, monat, tag );
@@ -115,7 +115,7 @@ namespace Zalvero.Grouper.Core
 				return false;
 			if ( !int.TryParse ( s.Substring ( 6, 2 ), out int tag ) )
 				return false;
-			if ( tag < 1 || tag > System.DateTime.DaysInMonth ( jahr, monat ) )
+			if ( jahr < 1 || tag < 1 || tag > System.DateTime.DaysInMonth ( jahr, monat ) )
 				return false;
 
 			// Without a time part, the result is either the start of the day or 23:59, which marks
@@ -159,7 +159,7 @@ namespace Zalvero.Grouper.Core
 				return false;
 			if ( !int.TryParse ( s.Substring ( 6, 2 ), out int tag ) )
 				return false;
-			if ( tag < 1 || tag > System.DateTime.DaysInMonth ( jahr, monat ) )
+			if ( jahr < 1 || tag < 1 || tag > System.DateTime.DaysInMonth ( jahr, monat ) )
 				return false;
 
 			int stunde = 0;
