@@ -1,7 +1,5 @@
 using Zalvero.Common;
-using Zalvero.Common.ImportFramework;
 using Zalvero.Common.Kataloge;
-using Zalvero.Common.Temp;
 
 namespace Zalvero.Formate.Paragraph21
 {

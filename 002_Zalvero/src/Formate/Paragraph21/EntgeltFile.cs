@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zalvero.Common;
-using Zalvero.Common.Temp;
 
 namespace Zalvero.Formate.Paragraph21
 {

@@ -317,7 +317,7 @@ namespace Zalvero.Formate.Paragraph21
             }
         }
 
-        private static bool EnthältEntgeltbereich(string line)
+        internal static bool EnthältEntgeltbereich(string line)
         {
             string entgeltbereich = GetField(GetFields(line), 2);
             if (entgeltbereich == null)

@@ -573,5 +573,20 @@ namespace Zalvero.Formate.Paragraph21
                 return string.Empty;
             }
         }
+
+        /// <summary>
+        /// Writes the 33 values in constructor order, which is also the column order.
+        /// </summary>
+        protected override string ToStringCore()
+        {
+            return string.Join(";", new[]
+            {
+                this.ik, this.standort, this._entgeltbereich, this.fallnummer, this.krankenkasse, this.geburtsjahr, this.geburtsmonat, this.geschlecht, this.plz,
+                this.aufnahmedatum, this.aufnahmeanlass, this.aufnahmegrund, this._fallzusammenführung, this._fallzusammenführungsgrund, this.aufnahmegewicht,
+                this.entlassdatum, this.entlassgrund, this.altertage, this.alterjahre, this.patientennummer, this.interkurrentedialysen, this.beatmungsstunden,
+                this.behandlungsbeginn_vorstationaer, this.behandlungstage_vorstationaer, this.behandlungsende_nachstationaer, this.behandlungstage_nachstationaer, this.ik_verlegungskh,
+                this._belegungstage_anderer_entgeltbereich, this._beurlaubungstage_bpflv_entgeltbereich, this._Hfa301, this._Hfa, this._TypHfa, this._AnzahlTeilstat
+            });
+        }
     }
 }

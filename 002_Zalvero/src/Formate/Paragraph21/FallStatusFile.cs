@@ -5,7 +5,6 @@ namespace Zalvero.Formate.Paragraph21
 	using System.Linq;
 
 	using Zalvero.Common;
-	using Zalvero.Grouper.Core.Extensions;
 
 
 	/// <summary>

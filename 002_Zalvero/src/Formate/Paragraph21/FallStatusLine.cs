@@ -6,7 +6,6 @@ namespace Zalvero.Formate.Paragraph21
 	using System.Diagnostics.CodeAnalysis;
 
 	using Zalvero.Common;
-	using Zalvero.Grouper.Core.Extensions;
 
 
 	/// <summary>

@@ -26,10 +26,9 @@ namespace Zalvero.Formate.Paragraph21
                     case Paragraph21Version.Version2024Hybrid:
                         _state = new FusionenLine2024Hybrid(fields);
                         break;
-                    case Paragraph21Version.Unknown:
                     case Paragraph21Version.Version2005:
-                        // Unknown and Version2005 have no merger layout here. They throw instead
-                        // of falling back to another version.
+                        // Version2005 has no merger layout here. It throws instead of falling
+                        // back to another version.
                         throw new ArgumentOutOfRangeException(nameof(version), version,
                             ExceptionMessages.UnsupportedP21Version);
                     default:

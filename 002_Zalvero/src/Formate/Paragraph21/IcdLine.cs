@@ -376,7 +376,7 @@ namespace Zalvero.Formate.Paragraph21
                     // S72.0, X, Y rather than S72.0, X, S72.0, Y.
                     bool isPredecessorAD = false;
 
-                    if (i > 1)
+                    if (i > 0)
                     {
                         IIcdLine predecessor = icdlr[i - 1];
 

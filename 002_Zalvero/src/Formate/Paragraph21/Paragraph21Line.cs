@@ -14,6 +14,11 @@ namespace Zalvero.Formate.Paragraph21
       public const char FieldSeparator = ';';
 
       /// <summary>
+      /// Kurzname des Trennzeichens für die ToStringCore-Implementierungen.
+      /// </summary>
+      protected const char def = FieldSeparator;
+
+      /// <summary>
       /// Eindeutiger Schlüssel für diese Zeile. Abgeleitete Klassen müssen diese Eigenschaft
       /// implementieren.
       /// Muss innerhalb <see cref="Paragraph21File{TLine}.SupportsUniqueKeys"/>

@@ -3,7 +3,6 @@ using System.Linq;
 using Zalvero.Common.Kataloge;
 using Zalvero.Formate.Reader;
 using Zalvero.Grouper;
-using Zalvero.Grouper.Logging;
 
 namespace Zalvero.Formate.Paragraph21
 {

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using Zalvero.Common;
+using Zalvero.Formate.Paragraph21.Models;
 
 namespace Zalvero.Formate.Paragraph21
 {

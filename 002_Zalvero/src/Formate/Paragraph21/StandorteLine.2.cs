@@ -2,7 +2,6 @@ namespace Zalvero.Formate.Paragraph21
 {
 	using System;
 
-	using Zalvero.Grouper.Core.Extensions;
 
 
 	#region StandorteLine 2021

@@ -618,6 +618,27 @@ namespace Zalvero.Formate.Paragraph21
         #endregion Eigenschaften
 
         /// <summary>
+        /// Writes the forty fields in file order (column 17 Verlegungsabschlag before column 18
+        /// Langliegerzuschlag).
+        /// </summary>
+        protected override string ToStringCore()
+        {
+            return string.Join(";", new[]
+            {
+                _ik, _fallnummer, _patnr, _verweildauerintensiv, _hauptfachabteilung, _hauptfachabteilung301, _typhauptfachabteilung,
+                _aufnehmendefachabteilung, _aufnehmendefachabteilung301, _entlassendefachabteilung, _entlassendefachabteilung301,
+                _abgerechnetedrg, _abgerechnetemdc, _abgerechneterpccl, _entgeltdrg, _effektivgewicht,
+                _tagekurzliegerabschlag, _tageverlegungsabschlag, _tagelangliegerzuschlag, _fallzusammenführung,
+                _zusatzentgelt1bezeichnung, _zusatzentgelt1betrag, _zusatzentgelt1anzahl,
+                _zusatzentgelt2bezeichnung, _zusatzentgelt2betrag, _zusatzentgelt2anzahl,
+                _zusatzentgelt3bezeichnung, _zusatzentgelt3betrag, _zusatzentgelt3anzahl,
+                _zusatzentgelt4bezeichnung, _zusatzentgelt4betrag, _zusatzentgelt4anzahl,
+                _zusatzentgelt5bezeichnung, _zusatzentgelt5betrag, _zusatzentgelt5anzahl,
+                _datumop, _plz5, _einweisenderarzt, _ikaufnehmendeskrankenhaus, _voraufenthaltbis24h
+            });
+        }
+
+        /// <summary>
         /// Methode zum parsen von ZALVERO-Zeilen
         /// </summary>
         /// <param name="lines"></param>
