@@ -12,7 +12,7 @@ namespace Zalvero.Tests
         /// <summary>
         /// Stands in for the caller's catalogue: one DRG, one MDC, one GST, one base DRG.
         /// </summary>
-        private sealed class TestSpec : AbstractDrgSpezifikation
+        private class TestSpec : AbstractDrgSpezifikation
         {
             public TestSpec() : base(default(SpezifikationEnum)) { }
 
