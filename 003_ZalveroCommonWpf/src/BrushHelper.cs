@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Media;
+using Zalvero.Common.Drawing;
 
 namespace Zalvero.Common.Wpf
 {
@@ -22,6 +23,11 @@ namespace Zalvero.Common.Wpf
                 return new SolidColorBrush(Color.FromArgb(color.A, red, green, blue));
             }
             return brush;
+        }
+
+        public static Brush ToBrush(this PlatformIndependentColor color)
+        {
+            return new SolidColorBrush(Color.FromArgb((byte)color.A, (byte)color.R, (byte)color.G, (byte)color.B));
         }
     }
 }

@@ -6,6 +6,11 @@ using DevExpress.Xpf.Core;
 
 namespace Zalvero.Common.Wpf
 {
+	public interface IShowDialogService
+	{
+		bool? ShowDialog(Window window);
+	}
+
 	[TargetType(typeof(Window))]
 	public class ShowDialogService : ServiceBase, IShowDialogService
 	{

@@ -5,6 +5,12 @@ using Zalvero.Common.TaskFramework;
 
 namespace Zalvero.Common.Wpf
 {
+	public interface ITaskListService
+	{
+		void Execute(ITaskList taskList);
+		void Execute(ITaskList taskList, TaskListDialogOptions dialogOptions);
+	}
+
 	[TargetType(typeof(Window))]
 	public class TaskListService : ServiceBase, ITaskListService
 	{

@@ -75,7 +75,7 @@ public partial class TaskListWindow : IDisposable
         this.taskList.SubTaskExecuted += taskList_SubTaskExecuted;
         
         // The ES_CONTINUOUS call in Closing clears this execution-state request again.
-        NativeMethods.SetThreadExecutionState(NativeMethods.EXECUTION_STATE.ES_SYSTEM_REQUIRED);
+        NativeMethods.SetThreadExecutionState(NativeMethods.EXECUTION_STATE.ES_CONTINUOUS | NativeMethods.EXECUTION_STATE.ES_SYSTEM_REQUIRED);
     }
     private static BitmapSource LoadBitmap(Image source)
     {
@@ -101,7 +101,7 @@ public partial class TaskListWindow : IDisposable
     }
     void taskList_SubTaskExecuting(object? sender, TaskEventArgs e)
     {
-        _workerControls[e.Index].State = TaskState.Executing;
+        _workerControls[e.Index].State = TaskState.Running;
     }
     void taskList_SubTaskExecuted(object? sender, TaskExecutedEventArgs e)
     {
@@ -126,7 +126,7 @@ public partial class TaskListWindow : IDisposable
         }
         if (e.Error != null)
         {
-            _workerControls[e.Index].State = TaskState.Error;
+            _workerControls[e.Index].State = TaskState.Failed;
             LastError = e.Error;
             Cursor = Cursors.Arrow;
             // _finished must be set before Close, or Closing cancels the close.
@@ -135,7 +135,7 @@ public partial class TaskListWindow : IDisposable
         }
         else
         {
-            _workerControls[e.Index].State = TaskState.Done;
+            _workerControls[e.Index].State = TaskState.OK;
             // Only the task with the last index closes the window, so tasks are expected to finish
             // in index order.
             if (e.Index + 1 == _workerControls.Count)

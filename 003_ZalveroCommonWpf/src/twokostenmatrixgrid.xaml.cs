@@ -77,7 +77,7 @@ namespace Zalvero.Common.Wpf
           {
             Value = Matrix.Matrix1[key].Kostenwert,
             DisplayFormatString = Matrix.Matrix1[key].DisplayFormatString,
-            ForegroundBrush = Matrix.Matrix1[key].Foreground.ToBrush(),
+            ForegroundBrush = Matrix.Matrix1[key].Foreground == null ? Brushes.Black : Matrix.Matrix1[key].Foreground.ToBrush(),
             BackgroundBrush = BackgroundBrush(Matrix.Matrix1[key])
           }
         };
@@ -92,7 +92,7 @@ namespace Zalvero.Common.Wpf
           {
             Value = Matrix.Matrix2[key].Kostenwert,
             DisplayFormatString = Matrix.Matrix2[key].DisplayFormatString,
-            ForegroundBrush = Matrix.Matrix2[key].Foreground.ToBrush(),
+            ForegroundBrush = Matrix.Matrix2[key].Foreground == null ? Brushes.Black : Matrix.Matrix2[key].Foreground.ToBrush(),
             BackgroundBrush = BackgroundBrush(Matrix.Matrix2[key])
           }
         };
@@ -285,14 +285,15 @@ namespace Zalvero.Common.Wpf
 
       //Summenzeile wird transparent dargestellt, wenn alle Module weiß hinterlegt sind
       if (col == Kostenstelle.Summe)
-        if (_matrix.Matrix1.GültigeModule().Select(modul => _matrix.Matrix1[modul].Background).All(bgColor => bgColor.IsWhite))
+        if (_matrix.Matrix1.GültigeModule().Select(modul => _matrix.Matrix1[modul].Background).All(bgColor => bgColor == null || bgColor.IsWhite))
           return Brushes.Transparent;
 
+      var background = kostenmodul.Background == null ? Brushes.White : kostenmodul.Background.ToBrush();
       //Für jede zweite Kostenstelle, ist die Hintergrundfarbe abgedunkelt.
       if (col.IsAlternatingRow)
-        return BrushHelper.Darken(kostenmodul.Background.ToBrush());
+        return BrushHelper.Darken(background);
 
-      return kostenmodul.Background.ToBrush();
+      return background;
     }
   }
 }
