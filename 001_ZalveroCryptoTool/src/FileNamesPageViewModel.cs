@@ -768,6 +768,8 @@ namespace Zalvero.CryptoTool
         /// </summary>
         bool ISupportWizardNextCommand.CanGoForward => true;
 
+        public WizardViewModel ParentModel { get { return this.GetParentViewModel<WizardViewModel>(); } }
+
         protected KomplettKostenFileNames GetFileNames()
         {
             return new KomplettKostenFileNames

@@ -1,11 +1,7 @@
 using Zalvero.Common;
 using Zalvero.Common.TaskFramework;
 using Zalvero.Formate.Paragraph21;
-using Zalvero.Formate.Paragraph21.Extensions;
 using Zalvero.Formate.Paragraph21.Models;
-using Zalvero.Grouper.Extensions;
-using Zalvero.Grouper.Models;
-using Zalvero.Grouper.Models.Core;
 using SBPGP;
 using SBPGPKeys;
 using System;

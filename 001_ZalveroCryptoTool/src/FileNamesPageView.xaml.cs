@@ -1,0 +1,12 @@
+using System.Windows.Controls;
+
+namespace Zalvero.CryptoTool
+{
+    public partial class FileNamesPageView : UserControl
+    {
+        public FileNamesPageView()
+        {
+            InitializeComponent();
+        }
+    }
+}

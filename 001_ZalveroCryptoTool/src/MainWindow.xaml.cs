@@ -1,0 +1,12 @@
+using DevExpress.Xpf.Core;
+
+namespace Zalvero.CryptoTool
+{
+    public partial class MainWindow : ThemedWindow
+    {
+        public MainWindow()
+        {
+            InitializeComponent();
+        }
+    }
+}
