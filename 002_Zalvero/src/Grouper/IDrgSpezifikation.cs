@@ -4,11 +4,13 @@ namespace Zalvero.Grouper
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
     using Common.Kataloge;
+    using Formate;
+    using Formate.Paragraph21;
 
     /// <summary>
     /// Schnittstelle einer DRG-Spezifikation; Basisklasse ist <see cref="AbstractDrgSpezifikation"/>.
     /// </summary>
-    public partial interface IDrgSpezifikation : IGrouperSpezifikation, IComparable<IDrgSpezifikation>
+    public interface IDrgSpezifikation : IGrouperSpezifikation, IComparable<IDrgSpezifikation>
     {
         FdaKatalog Fda { get; }
         bool IstOffiziell { get; }
@@ -76,5 +78,8 @@ namespace Zalvero.Grouper
         BehandlungTeilstationäreEnum BehandlungTeilstationäre { get; }
         bool IstÜbergangsgrouper { get; }
         InvestitionsBewertungsrelationenKatalog IBR { get; }
+        int TypHfa(IGroupableFall fall, ReadOnlyCollection<IFabLine> fabLines, ReadOnlyCollection<IOpsLine> opsLines);
+        ZusatzentgeltManager Zusatzentgelte(bool inoffiziell);
+        TypHauptAlgorithmus TypHauptAlgorithmus { get; set; }
     }
 }

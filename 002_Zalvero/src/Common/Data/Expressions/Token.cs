@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using Zalvero.Formate.Paragraph21;
 using System.Text.RegularExpressions;
 using Zalvero.Common.Data.Expressions;
 
@@ -200,12 +201,12 @@ namespace Zalvero.Common.Data.Expressions
 
 						return new DateTime
 							(
-								int.Parse(year, CultureInfo.InvariantCulture),
-								int.Parse(month, CultureInfo.InvariantCulture),
-								int.Parse(day, CultureInfo.InvariantCulture),
-								int.Parse(hour, CultureInfo.InvariantCulture),
-								int.Parse(minute, CultureInfo.InvariantCulture),
-								int.Parse(second, CultureInfo.InvariantCulture)
+								Paragraph21Helper.ConvertToInt(year),
+								Paragraph21Helper.ConvertToInt(month),
+								Paragraph21Helper.ConvertToInt(day),
+								Paragraph21Helper.ConvertToInt(hour),
+								Paragraph21Helper.ConvertToInt(minute),
+								Paragraph21Helper.ConvertToInt(second)
 							);
 					}
 				}
@@ -225,9 +226,9 @@ namespace Zalvero.Common.Data.Expressions
 
 						return new DateTime
 							(
-								int.Parse(year, CultureInfo.InvariantCulture),
-								int.Parse(month, CultureInfo.InvariantCulture),
-								int.Parse(day, CultureInfo.InvariantCulture)
+								Paragraph21Helper.ConvertToInt(year),
+								Paragraph21Helper.ConvertToInt(month),
+								Paragraph21Helper.ConvertToInt(day)
 							);
 					}
 				}
