@@ -28,6 +28,9 @@ namespace Zalvero.Formate.Paragraph21
          if (ausbildungFile != null)
             return new ImportAusbildungFileSource(ausbildungFile, hausNr, dlNr);
 
+         if (file is AusbildungskostenFile ausbildungskostenFile)
+            return new ImportAusbildungskostenFileSource(ausbildungskostenFile, hausNr, dlNr);
+
          EntgeltFile entgeltFile = file as EntgeltFile;
          if (entgeltFile != null)
             return new ImportEntgeltFileSource(entgeltFile, hausNr, dlNr);
