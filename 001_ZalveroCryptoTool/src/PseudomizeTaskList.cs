@@ -376,7 +376,7 @@ namespace Zalvero.CryptoTool
     {
       using (var ms = new MemoryStream())
       {
-        var pp = new Paragraph21FilePseudomizer(satz.Modellvorhaben, _pseudomizer, ms, mitDrg, mitPsy, mitPia, mapping.Mapping, null);
+        var pp = new Paragraph21FilePseudomizer(satz.Modellvorhaben.FileName, satz.Modellvorhaben.NumberOfLines, new[] { satz.Modellvorhaben.IndexFallnummer }, new[] { satz.Modellvorhaben.IndexVersichertenID }, satz.Modellvorhaben.IndexEntgeltbereich, _pseudomizer, ms, mitDrg, mitPsy, mitPia, mapping.Mapping, null);
 
         pp.ProgressChanged += pseudomizerModellvorhaben_ProgressChanged;
         var result = pp.Pseudomize();

@@ -125,6 +125,13 @@ namespace Zalvero.Tests
             Assert.Equal(string.Empty, gefunden.Fall);
             Assert.Equal(string.Empty, gefunden.Ausbildung);
             Assert.Equal(erwartet.FallStatus, gefunden.FallStatus);
+
+            // A .txt delivery is found too, still apart from Fallstatus.csv and Ausbildungskosten.csv.
+            string fallTxt = Datei("Fall.txt", "x");
+            string ausbildungTxt = Datei("Ausbildung.txt", "x");
+            gefunden.ScanDirectory(_ordner);
+            Assert.Equal(fallTxt, gefunden.Fall);
+            Assert.Equal(ausbildungTxt, gefunden.Ausbildung);
         }
 
         [Fact]
@@ -165,7 +172,9 @@ namespace Zalvero.Tests
         [Fact]
         public void PseudomizerUebertraegtDasMappingAufAlleDateienUndFiltertPsy()
         {
-            var satz = new Paragraph21Satz(Satzdateien());
+            var namen = Satzdateien();
+            namen.Lei = Datei("LEI.csv", "IK;Standort;Entgeltbereich;Fallnr;Leistung;Tag", Ik + ";771234000;DRG;F0001;L1;20200102", Ik + ";771234000;PIA;F0009;L2;20200103");
+            var satz = new Paragraph21Satz(namen);
             PseudomizerBase pseudomizer = new Pseudomizer("Geheim1!");
 
             // Fall as the program does it: case and patient number hashed, insurance ID blanked.
@@ -185,15 +194,15 @@ namespace Zalvero.Tests
             Assert.Equal(pseudomizer.Encode("P0001"), felderFall[22]);
             Assert.Equal(string.Empty, felderFall[4]);
 
-            foreach (IFalldatenParagraph21FileBase datei in new IFalldatenParagraph21FileBase[] { satz.Fab, satz.Icd, satz.Ops, satz.Entgelt })
+            foreach (IFalldatenParagraph21FileBase datei in new IFalldatenParagraph21FileBase[] { satz.Fab, satz.Icd, satz.Ops, satz.Entgelt, satz.Lei })
             {
                 var ausgabe = new MemoryStream();
-                var ergebnis = new Paragraph21FilePseudomizer(datei, pseudomizer, ausgabe, true, false, true, mapping.Mapping).Pseudomize();
+                var ergebnis = new Paragraph21FilePseudomizer(datei, pseudomizer, ausgabe, true, false, false, mapping.Mapping).Pseudomize();
                 var daten = Encoding.Default.GetString(ausgabe.ToArray()).Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries).Skip(1).ToList();
 
                 Assert.NotEmpty(daten);
                 Assert.All(daten, zeile => Assert.Equal(pseudonym, zeile.Split(';')[3]));
-                // FAB holds F0003, which Fall lacks: dropped and counted. PSY lines are dropped uncounted.
+                // FAB holds F0003, which Fall lacks: dropped and counted. PSY and PIA lines are dropped uncounted.
                 Assert.Equal(datei == satz.Fab ? 1 : 0, ergebnis.NoMappingFound);
             }
         }
@@ -246,7 +255,6 @@ namespace Zalvero.Tests
             var ausXml = new List<IGroupableFall>();
             using (var reader = new DatensatzReaderXml(name => null, xml, "urn:test"))
             {
-                reader.Reset();
                 while (reader.ReadNext())
                     ausXml.Add(reader.Current);
             }

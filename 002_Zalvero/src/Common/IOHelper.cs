@@ -277,11 +277,20 @@ namespace Zalvero.Common
         /// <returns>Leerstring oder Dateipfad bzw. Dateiname, falls nur Datei im Pfad</returns>
         public static string FindCsvFileFromNameFragment(string directory, string[] nameFragment, SearchOption searchOption = SearchOption.TopDirectoryOnly)
         {
-            var csvResult = FindFileFromNameFragment(directory, "*.csv", nameFragment, searchOption);
+            return FindCsvFileFromNameFragment(directory, nameFragment, new string[0], searchOption);
+        }
+
+        /// <summary>
+        /// Sucht im Directory nach Dateien *.csv oder *.txt die den Namen in <c>nameFragment</c>, jedoch nicht den Namen in <c>excludeFragments</c> beinhalten.
+        /// </summary>
+        /// <returns>Leerstring oder Dateipfad bzw. Dateiname, falls nur Datei im Pfad</returns>
+        public static string FindCsvFileFromNameFragment(string directory, string[] nameFragment, string[] excludeFragments, SearchOption searchOption = SearchOption.TopDirectoryOnly)
+        {
+            var csvResult = FindFileFromNameFragment(directory, "*.csv", nameFragment, excludeFragments, searchOption);
             if (csvResult.Length > 0)
                 return csvResult;
 
-            return FindFileFromNameFragment(directory, "*.txt", nameFragment, searchOption);
+            return FindFileFromNameFragment(directory, "*.txt", nameFragment, excludeFragments, searchOption);
         }
 
         /// <summary>

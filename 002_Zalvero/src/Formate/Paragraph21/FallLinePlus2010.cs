@@ -579,7 +579,7 @@ namespace Zalvero.Formate.Paragraph21
         /// </summary>
         protected override string ToStringCore()
         {
-            return string.Join(";", new[]
+            return string.Join(def.ToString(), new[]
             {
                 this.ik, this.standort, this._entgeltbereich, this.fallnummer, this.krankenkasse, this.geburtsjahr, this.geburtsmonat, this.geschlecht, this.plz,
                 this.aufnahmedatum, this.aufnahmeanlass, this.aufnahmegrund, this._fallzusammenführung, this._fallzusammenführungsgrund, this.aufnahmegewicht,

@@ -92,11 +92,7 @@ namespace Zalvero.Formate.Paragraph21
         public string PiaLeistungsschlüssel { get; }
         public string PiaLeistungstag { get; }
         public override string IK => _IK;
-        /// <summary>
-        /// Entgeltbereich is read from field 2, yet this index is reported as -1, so code working
-        /// by index does not treat field 2 as the billing-area column.
-        /// </summary>
-        public override int IndexEntgeltbereich => -1;
+        public override int IndexEntgeltbereich => 2;
         public override int IndexFallnummer => 3;
         public override string Standort => _Standort;
         public override string Entgeltbereich => _Entgeltbereich;

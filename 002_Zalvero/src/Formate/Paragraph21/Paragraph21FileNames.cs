@@ -405,7 +405,7 @@ namespace Zalvero.Formate.Paragraph21
             // scanned folder does not linger. Listeners are notified one property at a time, so a
             // handler running during the scan can see new paths next to old ones.
             this.Fab = IOHelper.FindCsvFileFromNameFragment(directory, FabNames, SearchOption.TopDirectoryOnly);
-            this.Fall = IOHelper.FindFileFromNameFragment(directory, "*.csv", FallNames, FallStatusNames, SearchOption.TopDirectoryOnly);
+            this.Fall = IOHelper.FindCsvFileFromNameFragment(directory, FallNames, FallStatusNames, SearchOption.TopDirectoryOnly);
             this.Icd = IOHelper.FindCsvFileFromNameFragment(directory, IcdNames, SearchOption.TopDirectoryOnly);
             this.Ops = IOHelper.FindCsvFileFromNameFragment(directory, OpsNames, SearchOption.TopDirectoryOnly);
 
@@ -414,12 +414,12 @@ namespace Zalvero.Formate.Paragraph21
             this.Zalvero = string.Empty;
 
             this.Abrechnung = IOHelper.FindCsvFileFromNameFragment(directory, AbrechnungNames, SearchOption.TopDirectoryOnly);
-            this.Ausbildung = IOHelper.FindFileFromNameFragment(directory, "*.csv", AusbildungNames, AusbildungskostenNames, SearchOption.TopDirectoryOnly);
+            this.Ausbildung = IOHelper.FindCsvFileFromNameFragment(directory, AusbildungNames, AusbildungskostenNames, SearchOption.TopDirectoryOnly);
             this.Entgelte = IOHelper.FindCsvFileFromNameFragment(directory, EntgelteNames, SearchOption.TopDirectoryOnly);
             this.Info = IOHelper.FindCsvFileFromNameFragment(directory, InfoNames, SearchOption.TopDirectoryOnly);
-            // Fall, Ausbildung, Kosten, Krankenhaus and Standorte go through the general helper with
-            // an explicit "*.csv" pattern because they pass an exclusion list (Fallstatus and
-            // Ausbildungskosten for the first two). The other lookups pass none.
+            // Kosten, Krankenhaus and Standorte go through the general helper with an explicit
+            // "*.csv" pattern because they pass an exclusion list. Fall and Ausbildung pass one too
+            // (Fallstatus, Ausbildungskosten) and still take *.txt. The other lookups pass none.
             this.Kosten = IOHelper.FindFileFromNameFragment(directory, "*.csv", KostenNames, KostenExcludedNames, SearchOption.TopDirectoryOnly);
             this.Kostenmodul = IOHelper.FindCsvFileFromNameFragment(directory, KostenmodulNames, SearchOption.TopDirectoryOnly);
             this.Krankenhaus = IOHelper.FindFileFromNameFragment(directory, "*.csv", KrankenhausNames, KrankenhausExcludedNames, SearchOption.TopDirectoryOnly);

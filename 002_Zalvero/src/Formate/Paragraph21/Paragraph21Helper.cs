@@ -305,7 +305,8 @@ namespace Zalvero.Formate.Paragraph21
          if (ausbildungFile != null)
             return new ImportAusbildungFileSource(ausbildungFile, hausNr, dlNr);
 
-         if (file is AusbildungskostenFile ausbildungskostenFile)
+         AusbildungskostenFile ausbildungskostenFile = file as AusbildungskostenFile;
+         if (ausbildungskostenFile != null)
             return new ImportAusbildungskostenFileSource(ausbildungskostenFile, hausNr, dlNr);
 
          EntgeltFile entgeltFile = file as EntgeltFile;

@@ -623,7 +623,7 @@ namespace Zalvero.Formate.Paragraph21
         /// </summary>
         protected override string ToStringCore()
         {
-            return string.Join(";", new[]
+            return string.Join(def.ToString(), new[]
             {
                 _ik, _fallnummer, _patnr, _verweildauerintensiv, _hauptfachabteilung, _hauptfachabteilung301, _typhauptfachabteilung,
                 _aufnehmendefachabteilung, _aufnehmendefachabteilung301, _entlassendefachabteilung, _entlassendefachabteilung301,

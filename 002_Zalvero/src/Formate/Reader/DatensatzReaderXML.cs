@@ -41,7 +41,7 @@ namespace Zalvero.Formate.Reader
             // Counting reads the whole stream once and disposes it, so the open function must be
             // able to supply a fresh stream on every call.
             this._fälle = DatensatzReaderXml.CountFälle(openFileFunction);
-            OpenStreams(openFileFunction);
+            ResetCore();
         }
 
 
