@@ -50,8 +50,11 @@ namespace Zalvero.Tests
         public void TaskListBrichtBeiFehlerAb()
         {
             var liste = new Liste(true);
+            Exception gemeldet = null;
+            liste.SubTaskExecuted += (s, e) => gemeldet = e.Error;
             var fehler = Assert.Throws<IOException>(() => liste.ExecuteSync());
             Assert.Equal("kaputt", fehler.Message);
+            Assert.Same(fehler, gemeldet);
             Assert.Equal(new[] { "Eins", "Zwei" }, liste.Ablauf);
             Assert.False(liste.Executed);
             Assert.Throws<InvalidOperationException>(() => new TaskList().ExecuteSync());

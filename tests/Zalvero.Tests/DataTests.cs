@@ -56,6 +56,7 @@ namespace Zalvero.Tests
         [InlineData("a = 1 + 2 * b - 3", "a=(1+(2*b))-3")]
         [InlineData("a = b - -2", "a=b-(-2)")]
         [InlineData("a = -2.5 * b", "a=-2.5*b")]
+        [InlineData("a = c * -b + 5", "a=(c*(-1*b))+5")]
         public void RechenausdrückeBindenPunktVorStrichUndVonLinks(string eingabe, string sql)
         {
             Assert.Equal(sql, Expression.Parse(eingabe).ToString());
@@ -194,6 +195,11 @@ namespace Zalvero.Tests
                 "Tabelle fehlt: OPS"
             }, live.MatchErrors(erwartet));
             Assert.True(new DataSetSchema(dataSet).Matches(erwartet));
+
+            // Table names differ in case only: same key, no error.
+            var gross = FallTabelle();
+            gross.TableName = "FALL";
+            Assert.Empty(new DataSetSchema(new DataSet { Tables = { gross } }).MatchErrors(new DataSetSchema(new DataSet { Tables = { FallTabelle() } })));
         }
 
         [Fact]

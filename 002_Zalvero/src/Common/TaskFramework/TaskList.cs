@@ -105,16 +105,22 @@ namespace Zalvero.Common.TaskFramework
                 _currentTaskProgress = 0;
                 OnSubTaskExecuting(new TaskEventArgs(subTask, _currentTask));
                 subTask.ProgressChanged += subTask_ProgressChanged;
-                // If Execute throws, SubTaskExecuted still fires with a null error, the exception
+                // If Execute throws, SubTaskExecuted still fires with that error, the exception
                 // leaves the loop, and Executed stays false.
+                Exception error = null;
                 try
                 {
                     subTask.Execute();
                 }
+                catch (Exception ex)
+                {
+                    error = ex;
+                    throw;
+                }
                 finally
                 {
                     subTask.ProgressChanged -= subTask_ProgressChanged;
-                    OnSubTaskExecuted(new TaskExecutedEventArgs(subTask, _currentTask, null));
+                    OnSubTaskExecuted(new TaskExecutedEventArgs(subTask, _currentTask, error));
                 }
                 _currentTask++;
             }

@@ -148,7 +148,8 @@ namespace Zalvero.Common.Data.Expressions
 
         /// <summary>
         /// Merges a minus operator with the value after it into one negative value, e.g. "- 5"
-        /// becomes "-5", unless a field name, a value or ')' comes before the minus.
+        /// becomes "-5", unless a field name, a value or ')' comes before the minus. Before a field
+        /// the sign is kept as "(-1 * b)".
         /// </summary>
         public static TokenCollection NegativeNumbers(TokenCollection tokens)
         {
@@ -162,7 +163,7 @@ namespace Zalvero.Common.Data.Expressions
                 {
                     if (theList[i].Type == TokenType.MathOperator
                         && theList[i].IsMinus
-                        && theList[i + 1].Type == TokenType.Wert)
+                        && (theList[i + 1].Type == TokenType.Wert || theList[i + 1].Type == TokenType.Feldname))
                     {
                         // A minus after a field name, a value or ')' is a subtraction and kept
                         // apart; a minus at the very start always merges.
@@ -173,7 +174,14 @@ namespace Zalvero.Common.Data.Expressions
                             theList.RemoveAt(i);
                             // The two tokens are replaced by one, so the list gets shorter and the
                             // scan restarts.
-                            theList.Insert(i, new Token(TokenType.Wert, "-" + num.Value));
+                            if (num.Type == TokenType.Feldname)
+                            {
+                                theList.InsertRange(i, new[] { new Token(TokenType.KlammerAuf, "("), new Token(TokenType.Wert, "-1"), new Token(TokenType.MathOperator, "*"), num, new Token(TokenType.KlammerZu, ")") });
+                            }
+                            else
+                            {
+                                theList.Insert(i, new Token(TokenType.Wert, "-" + num.Value));
+                            }
                             done = false;
                             break;
                         }

@@ -62,7 +62,7 @@ namespace Zalvero.Common.Data.Schema
             {
                 return false;
             }
-            if (Parent.Name != other.Parent.Name)
+            if (!Parent.Name.Equals(other.Parent.Name, StringComparison.OrdinalIgnoreCase))
             {
                 return false;
             }
