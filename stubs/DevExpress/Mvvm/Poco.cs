@@ -1,18 +1,10 @@
-// Stand-in for DevExpress.Mvvm.POCO (ViewModelSource, POCOViewModelExtensions) and
+// Stand-in for DevExpress.Mvvm.POCO (POCOViewModelExtensions) and
 // DevExpress.Mvvm.DataAnnotations.CommandAttribute. No proxy types are generated: a view model
-// made here is a plain instance that implements ISupportServices / ISupportParentViewModel itself.
+// is a plain instance that implements ISupportServices / ISupportParentViewModel itself.
 using System;
 
 namespace DevExpress.Mvvm.POCO
 {
-	public static class ViewModelSource
-	{
-		public static T Create<T>() where T : class, new()
-		{
-			return new T();
-		}
-	}
-
 	public static class POCOViewModelExtensions
 	{
 		/// <summary>The service from the view model's container (null when none is registered).</summary>
