@@ -6,6 +6,9 @@ using Xunit;
 using Zalvero.Common;
 using Zalvero.Common.TaskFramework;
 
+// Under Mono, test classes loading assemblies on parallel threads now and then crash the test host.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Zalvero.Tests
 {
     public class CommonTests
