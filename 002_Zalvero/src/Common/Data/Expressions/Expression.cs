@@ -299,7 +299,7 @@ public class Expression : IEquatable<Expression>
     }
 
     [PublicAPI]
-    public virtual string ToString(SqlDialect dialect, [NotNull] bool normalize)
+    public virtual string ToString(SqlDialect dialect, [JetBrains.Annotations.NotNull] bool normalize)
     {
         string text;
         // A node with one child prints just that child; with none it prints an empty string.
