@@ -281,7 +281,7 @@ namespace Zalvero.Common.Data.Expressions
 		{
 			get
 			{
-				// Only OR and AND map among the links. Input is upper-cased first, so "like" also
+				// Only OR/ODER and AND/UND map among the links. Input is upper-cased first, so "like" also
 				// works.
 				if (Type != TokenType.VergleichOperator && Type != TokenType.VerknüpfungOperator)
 				{
@@ -291,8 +291,10 @@ namespace Zalvero.Common.Data.Expressions
 				switch (Value.ToUpperInvariant())
 				{
 					case "OR":
+					case "ODER":
 						return ExpressionOperator.Or;
 					case "AND":
+					case "UND":
 						return ExpressionOperator.And;
 
 					case "LIKE":
