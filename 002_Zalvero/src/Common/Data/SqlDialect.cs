@@ -66,7 +66,7 @@ public class SqlDialect
         }
 
         [DebuggerStepThrough]
-        public virtual string TypeName([NotNull] Type type)
+        public virtual string TypeName([JetBrains.Annotations.NotNull] Type type)
         {
             Guard.ThrowIfNull(type, "type");
             if (type == typeof(short))
