@@ -182,7 +182,7 @@ namespace Zalvero.Tests
             Assert.True(filter.Matches(gewicht));
             gewicht.Fach301 = 250;
             Assert.False(filter.Matches(gewicht));
-            Assert.Equal("(Fach301/100=1) AND (DRG LIKE 'A*')", filter.ToString());
+            Assert.Equal("(Fach301>=1*100 AND Fach301<(1+1)*100) AND (DRG LIKE 'A*')", filter.ToString());
         }
     }
 }

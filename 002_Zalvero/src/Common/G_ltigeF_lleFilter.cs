@@ -170,7 +170,7 @@ namespace Zalvero.Common
                 if (FachId.IstFach301)
                     cond.Add(string.Format(CultureInfo.InvariantCulture, @"Fach301={0}", FachId.Fach301));
                 else if (FachId.IstFach3xx)
-                    cond.Add(string.Format(CultureInfo.InvariantCulture, @"Fach301/100={0}", FachId.Fach3xx));
+                    cond.Add(string.Format(CultureInfo.InvariantCulture, @"Fach301>={0}*100 AND Fach301<({0}+1)*100", FachId.Fach3xx));
                 else
                     cond.Add(string.Format(CultureInfo.InvariantCulture, @"Fach='{0}'", EscapeSqlValue(FachId.Fach)));
             }
