@@ -182,10 +182,10 @@ internal sealed class AusbildungLine2011 : Paragraph21Line, IAusbildungLine
     }
 
     /// <summary>
-    /// This reports Version2014 even though the class name says 2011, so anything that selects
-    /// lines by version will see 2014.
+    /// This reports Version2011, matching the format this class reads, so anything that selects
+    /// lines by version will see 2011.
     /// </summary>
-    public override Paragraph21Version Paragraph21Version => Paragraph21Version.Version2014;
+    public override Paragraph21Version Paragraph21Version => Paragraph21Version.Version2011;
 
     /// <summary>
     /// Reading UniqueKey on this type always throws, so it cannot take part in checks that rely on
