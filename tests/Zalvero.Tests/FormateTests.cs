@@ -243,7 +243,7 @@ namespace Zalvero.Tests
                 "    <Aufnahmedatum>2020-01-01T08:00:00Z</Aufnahmedatum>",
                 "    <Entlassdatum>2020-01-05T12:00:00Z</Entlassdatum>",
                 "    <Geburtsdatum>1950-05-01T00:00:00Z</Geburtsdatum>",
-                "    <VWD>4</VWD><Urlaub>0</Urlaub><AlterJ>69</AlterJ><AlterT>0</AlterT><Geschlecht>1</Geschlecht>",
+                "    <VWD>3</VWD><Urlaub>0</Urlaub><AlterJ>69</AlterJ><AlterT>0</AlterT><Geschlecht>1</Geschlecht>",
                 "    <Aufnahmegewicht>0</Aufnahmegewicht><Entlassgrund>1</Entlassgrund><Aufnahmeart>1</Aufnahmeart>",
                 "    <Aufnahmegrund>101</Aufnahmegrund><Aufnahmeanlass>E</Aufnahmeanlass><TypHFA>1</TypHFA>",
                 "    <Beatmungsdauer>0</Beatmungsdauer><Baserate>0</Baserate><BaseratePflege>0</BaseratePflege>",
@@ -260,7 +260,8 @@ namespace Zalvero.Tests
             }
 
             Assert.Equal(new[] { "F0001", "F0002" }, fälle.Select(x => x.Fallnummer));
-            Assert.Equal(new[] { 4, 2 }, fälle.Select(x => x.Verweildauer));
+            // Each summary row gives one day without charge in its count column.
+            Assert.Equal(new[] { 3, 1 }, fälle.Select(x => x.Verweildauer));
             // The repeated S72.01 counts once, its secondary codes both.
             Assert.Equal(new[] { "S72.01", "W19.9", "X59.9", "I10.00" }, fälle[0].Diagnosen.Select(x => x.Code));
             Assert.Equal("F32.1", fälle[1].Diagnosen.Single().Code);

@@ -257,11 +257,12 @@ namespace Zalvero.Formate.Paragraph21
             if (entgelte == null)
                 return 0;
 
-            // Only summary rows with fee type 00000000 carry days without charge. Several such
-            // rows are allowed, and the largest value wins, for example 3 and 5 give 5.
+            // Only summary rows with fee type 00000000 carry days without charge, in either
+            // column. Several such rows are allowed, and the largest value wins, for example 3
+            // and 5 give 5.
             IEnumerable<int> values = entgelte
                 .Where(row => row.EntgeltArt == EntgeltArtSumme)
-                .Select(row => row.TageOhneBerechnung_int());
+                .Select(row => Math.Max(row.TageOhneBerechnung_int(), row.EntgeltAnzahl_int()));
 
             // Max on an empty sequence throws, so having no summary row yields 0 instead.
             if (!values.Any())
