@@ -167,6 +167,11 @@ namespace Zalvero.Tests
             Assert.Equal(Ik, fall.Iknr);
             Assert.Equal(3, fall.IndexFallnummer);
             Assert.Equal(2, fall.IndexEntgeltbereich);
+
+            // A date a SQL column cannot store is refused on every read, not only the first.
+            var alt = new FallLine(FallZeilen[1].Replace(";202001051200;", ";170001051200;"));
+            Assert.Throws<Paragraph21FileException>(() => alt.Entlassdate);
+            Assert.Throws<Paragraph21FileException>(() => alt.Entlassdate);
         }
 
         [Fact]

@@ -958,8 +958,11 @@ namespace Zalvero.Formate.Paragraph21
 						// Rejects dates a SQL datetime column cannot store, so later database
 						// writes do not fail with a less specific error.
 						if (!_Aufnahmedate.Value.IsValidSqlDateTime())
+						{
 							// Datum außerhalb von technisch (SQL) darstellbarem Datumsbereich
+							_Aufnahmedate = null;
 							throw new Paragraph21FileException(string.Format("Ungültige Datumsangabe in Fall (Fallnummer \"{0}\": Aufnahmedatum=\"{1}\")", Fallnummer, Aufnahmedatum));
+						}
 					}
 
 					return _Aufnahmedate.Value;
@@ -999,8 +1002,11 @@ namespace Zalvero.Formate.Paragraph21
 						_Entlassdate = Paragraph21Helper.ConvertToDate( Entlassdatum ); // Schnappt selber, wenn ungültig (o.ä.)
 
 						if (!_Entlassdate.Value.IsValidSqlDateTime())
+						{
 							// Datum außerhalb von technisch (SQL) darstellbarem Datumsbereich
+							_Entlassdate = null;
 							throw new Paragraph21FileException(string.Format("Ungültige Datumsangabe in Fall (Fallnummer \"{0}\": Entlassdatum=\"{1}\")", Fallnummer, Entlassdatum));
+						}
 					}
 
 					return _Entlassdate.Value;
