@@ -75,9 +75,9 @@ namespace Zalvero.Formate.Paragraph21
         /// <summary>
         /// The key covers the identifying columns only, not the staff counts, so two lines for the
         /// same site, ward and area collide even when their numbers differ. Employment type (column
-        /// 3) is not part of the key.
+        /// 3) is part of the key.
         /// </summary>
-        public override string UniqueKey => _IK + ";" + Standort + ";" + MerkmalBettenführend + ";" + Entgeltbereich + ";" + Fachabteilung + ";" + PflegesensitiverBereich + ";" + MerkmalTeilstatBehandlung;
+        public override string UniqueKey => _IK + ";" + Standort + ";" + MerkmalBettenführend + ";" + MerkmalBeschäftigungsverhältnis + ";" + Entgeltbereich + ";" + Fachabteilung + ";" + PflegesensitiverBereich + ";" + MerkmalTeilstatBehandlung;
         public string Standort { get; }
         public string MerkmalBettenführend { get; }
         public string Entgeltbereich { get; }

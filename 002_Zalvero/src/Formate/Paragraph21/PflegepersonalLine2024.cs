@@ -66,7 +66,7 @@ namespace Zalvero.Formate.Paragraph21
         /// Identifying columns only, the same key composition as the midwife layout, so keys from
         /// both layouts compare directly.
         /// </summary>
-        public override string UniqueKey => _IK + ";" + Standort + ";" + MerkmalBettenführend + ";" + Entgeltbereich + ";" + Fachabteilung + ";" + PflegesensitiverBereich + ";" + MerkmalTeilstatBehandlung;
+        public override string UniqueKey => _IK + ";" + Standort + ";" + MerkmalBettenführend + ";" + MerkmalBeschäftigungsverhältnis + ";" + Entgeltbereich + ";" + Fachabteilung + ";" + PflegesensitiverBereich + ";" + MerkmalTeilstatBehandlung;
         public string Standort { get; }
         public string MerkmalBettenführend { get; }
         public string Entgeltbereich { get; }
