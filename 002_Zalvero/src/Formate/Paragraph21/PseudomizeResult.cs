@@ -23,7 +23,7 @@ namespace Zalvero.Formate.Paragraph21
         private readonly Dictionary<string, string> _ikMapping;
 
         public Paragraph21FilePseudomizer(IFalldatenParagraph21FileBase file, PseudomizerBase pseudomizer, Stream outputStream, bool mitDrg, bool mitPsy, bool mitPia, Dictionary<string, string> mapping, Dictionary<string, string> ikMapping = null)
-            : this(file.FileName, file.NumberOfLines, [file.IndexFallnummer], [], file.IndexEntgeltbereich, pseudomizer, outputStream, mitDrg, mitPsy, mitPia, mapping, ikMapping)
+            : this(file.FileName, file.NumberOfLines, ikMapping != null ? new[] { file.IndexFallnummer, 0 } : new[] { file.IndexFallnummer }, [], file.IndexEntgeltbereich, pseudomizer, outputStream, mitDrg, mitPsy, mitPia, mapping, ikMapping)
         {
         }
 
