@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text.RegularExpressions;
 
 namespace Zalvero.Formate.Paragraph21
@@ -283,9 +284,9 @@ namespace Zalvero.Formate.Paragraph21
             DateTime datumop, string plz5, string arzt, string ikaufn, int flag24h)
         {
             // ToString() without a format provider uses the current culture. The text of the
-            // double values (Entgelt, Effektivgewicht, Beträge) therefore depends on the culture
-            // of the running thread. EffektivgewichtGültig checks the stored text against a comma
-            // pattern.
+            // double values (Entgelt, Beträge) therefore depends on the culture of the running
+            // thread. Effektivgewicht is written with a comma and three decimals, because
+            // EffektivgewichtGültig checks the stored text against a comma pattern.
             _ik = ik.ToString(); ;
             _fallnummer = fallnummer;
             _patnr = patnr;
@@ -301,7 +302,7 @@ namespace Zalvero.Formate.Paragraph21
             _abgerechnetemdc = mdc;
             _abgerechneterpccl = pccl.ToString();
             _entgeltdrg = entgelt.ToString();
-            _effektivgewicht = effgewicht.ToString();
+            _effektivgewicht = effgewicht.ToString("0.000", new NumberFormatInfo { NumberDecimalSeparator = "," });
             _tagekurzliegerabschlag = tagekurz.ToString();
             _tagelangliegerzuschlag = tagelang.ToString();
             _tageverlegungsabschlag = tageverl.ToString();
@@ -584,7 +585,7 @@ namespace Zalvero.Formate.Paragraph21
             get 
             {
                 // An empty value counts as valid, so missing weights are accepted.
-                if (Effektivgewicht.Length == 0)
+                if (String.IsNullOrEmpty(Effektivgewicht))
                     return true;
                 // A value that parses to zero in any form counts as valid even if it does not
                 // match the pattern. "0" and "0,000" are accepted; "2,5" is rejected by the
