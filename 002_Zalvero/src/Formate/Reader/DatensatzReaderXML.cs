@@ -88,6 +88,15 @@ namespace Zalvero.Formate.Reader
             this.XmlReader.Close();
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                Close();
+            }
+            base.Dispose(disposing);
+        }
+
         protected override bool ReadNextCore()
         {
             currentDatensatz = Datensatz.ReadXml(this.XmlReader, this.GrouperManagerFunc);
