@@ -272,6 +272,23 @@ namespace Zalvero.Grouper
             return other != null && Equals(other);
         }
 
+        /// <summary>
+        /// Gibt einen Hashwert für dieses <see cref="GewichtungsErgebnis"/> zurück.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + Effektivgewicht.GetHashCode();
+                hash = hash * 31 + Relativgewicht.GetHashCode();
+                hash = hash * 31 + Kategorie.GetHashCode();
+                hash = hash * 31 + Tage;
+                hash = hash * 31 + TypHaupt;
+                return hash;
+            }
+        }
+
         public bool Equals(GewichtungsErgebnis other)
         {
             if (other == null)
