@@ -35,7 +35,7 @@ namespace Zalvero.Grouper
             var dict = _zusatzentgeltManager.AlleZE.ToDictionary(s => s, s => 0);
             foreach (var item in Zusatzentgelte.Select(item => item.ZusatzEntgelt))
             {
-                if (item.Length > 0)
+                if (!string.IsNullOrEmpty(item))
                 {
                     dict[item]++;
                 }
