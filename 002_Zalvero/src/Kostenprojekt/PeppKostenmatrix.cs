@@ -137,10 +137,8 @@ namespace Zalvero.Kostenprojekt {
 					if (!fallzahl.HasValue)
 						throw new InvalidOperationException(string.Format("Modul {0} hat Kostenwert, aber keine Fallzahl", modul));
 					result[modul] = Zalvero.Common.MathHelper.QuotientExt(this[modul].Value, fallzahl.Value);
-					// The overload without a module sets the origin of every module in the result,
-					// so after the loop all modules carry the origin of the last module that had a
-					// value.
-					result.SetHerkunft(this.GetHerkunft(modul));
+					// Each module in the result keeps the origin recorded for that module.
+					result.SetHerkunft(modul, this.GetHerkunft(modul));
 				}
 			}
 			return result;
@@ -154,7 +152,7 @@ namespace Zalvero.Kostenprojekt {
 			foreach (PeppKostenmodul modul in PeppKostenmodul.Kostenmodule()) {
 				if (this[modul].HasValue) {
 					result[modul] = Zalvero.Common.MathHelper.QuotientExt(this[modul].Value, v);
-					result.SetHerkunft(this.GetHerkunft(modul));
+					result.SetHerkunft(modul, this.GetHerkunft(modul));
 				}
 			}
 			return result;
