@@ -19,7 +19,7 @@ namespace Zalvero.Common.Wpf
 		{
 			// Empty input is checked before existence. A path to an existing file fails. A missing
 			// or malformed path passes, because File.Exists returns false for it.
-			string path = value.ToString();
+			string path = value?.ToString();
 			if (string.IsNullOrEmpty(path))
 				return new ValidationResult(false, FileNameEmptyMessage);
 			if (File.Exists(path))
