@@ -16,7 +16,7 @@ namespace Zalvero.Common.Wpf
 		{
 			// Empty input counts as valid here. Only a non-empty path that File.Exists rejects
 			// fails, and that includes malformed paths.
-			string path = value.ToString();
+			string path = value?.ToString();
 			if (string.IsNullOrEmpty(path))
 				return ValidationResult.ValidResult;
 			if (!File.Exists(path))
