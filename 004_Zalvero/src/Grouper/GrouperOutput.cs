@@ -214,6 +214,11 @@ namespace Zalvero.Grouper
             GEntry = info.GetString("GENTRY");
             GAdmMode = info.GetString("GADMMODE");
             GLeave = info.GetString("GLEAVE");
+            _gdxList = new List<DiagnoseGrouperOutput>();
+            _gsrgList = new List<ProzedurGrouperOutput>();
+            _gdeptList = new List<AbteilungGrouperOutput>();
+            _drList = new List<TagesentgeltGrouperOutput>();
+            _trList = new List<ThresholdGrouperOutput>();
         }
 
         #region ISerializable implementation
@@ -265,6 +270,22 @@ namespace Zalvero.Grouper
                 Ghmv == other.Ghmv && Gagey == other.Gagey && Gaged == other.Gaged && Gpdx == other.Gpdx && Gadmw == other.Gadmw &&
                 Gsep == other.Gsep && Gsep3 == other.Gsep3 && Gmhls == other.Gmhls && Gsdf == other.Gsdf && Gsex == other.Gsex && Gdx == other.Gdx &&
                 Gsrg == other.Gsrg && GDept == other.GDept && GEntry == other.GEntry && GAdmMode == other.GAdmMode && GLeave == other.GLeave;
+        }
+
+        public override bool Equals(object obj)
+        {
+            return Equals(obj as GrouperOutput);
+        }
+
+        public override int GetHashCode()
+        {
+            unchecked
+            {
+                int hash = 17;
+                foreach (var s in new[] { Drg, Mdc, Pccl, Gst, Glos, Ghmv, Gagey, Gaged, Gpdx, Gadmw, Gsep, Gsep3, Gmhls, Gsdf, Gsex, Gdx, Gsrg, GDept, GEntry, GAdmMode, GLeave })
+                    hash = hash * 31 + (s?.GetHashCode() ?? 0);
+                return hash;
+            }
         }
     }
 }
