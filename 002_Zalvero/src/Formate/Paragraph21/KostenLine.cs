@@ -143,9 +143,12 @@ namespace Zalvero.Formate.Paragraph21
                         // A date outside the SQL Server datetime range is rejected so that it
                         // cannot fail later on storage.
                         if (_PflegetagDate.Value.IsValidSqlDateTime() == false)
+                        {
+                            _PflegetagDate = null;
                             throw new Paragraph21FileException(
                                 String.Format("Ungültige Datumsangabe für SQL Server in Kosten (Fallnummer \"{0}\", Zeile {1})", this.Fallnummer, this.LineNumber)
                                 );
+                        }
                     }
                 }
                 catch (ArgumentOutOfRangeException e)
