@@ -62,7 +62,7 @@ namespace Zalvero.Formate.Paragraph21
             Dictionary<string, string> mapping = new();
             int noMappingFound = 0;
             int currentLine = 0;
-            string delimiter = string.Empty + ";";
+            string delimiter = ";";
             using StreamReader reader = new StreamReader(_InputFileName, Encoding.Default);
             using StreamWriter writer = new StreamWriter(_OutputStream, Encoding.Default);
             while (!reader.EndOfStream)
