@@ -17,6 +17,9 @@ namespace Zalvero.Common.Wpf
 		[DllImport("kernel32.dll", SetLastError = true)]
 		public static extern EXECUTION_STATE SetThreadExecutionState(EXECUTION_STATE esFlags);
 
+		[DllImport("gdi32.dll")]
+		public static extern bool DeleteObject(IntPtr hObject);
+
 		private const int GWL_STYLE = -16;
 		private const int WS_SYSMENU = 0x80000;
 

@@ -79,13 +79,21 @@ public partial class TaskListWindow : IDisposable
     }
     private static BitmapSource LoadBitmap(Image source)
     {
-        var bitmap = new Bitmap(source);
-        
-        return Imaging.CreateBitmapSourceFromHBitmap(
-            bitmap.GetHbitmap(),
-            IntPtr.Zero,
-            Int32Rect.Empty,
-            BitmapSizeOptions.FromEmptyOptions());
+        using var bitmap = new Bitmap(source);
+        var hBitmap = bitmap.GetHbitmap();
+        try
+        {
+            return Imaging.CreateBitmapSourceFromHBitmap(
+                hBitmap,
+                IntPtr.Zero,
+                Int32Rect.Empty,
+                BitmapSizeOptions.FromEmptyOptions());
+        }
+        finally
+        {
+            // The BitmapSource holds its own copy; the GDI handle is freed here.
+            NativeMethods.DeleteObject(hBitmap);
+        }
     }
     
     void taskList_SubTaskProgressChanged(object? sender, ProgressChangedEventArgs e)

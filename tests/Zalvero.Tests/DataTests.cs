@@ -89,6 +89,9 @@ namespace Zalvero.Tests
             Assert.Equal("CREATE UNIQUE INDEX idxPrimary ON [Fall] ([id]) WITH PRIMARY;", Jet.CreatePrimaryKeySql("Fall", table));
             Assert.Equal("CREATE TABLE [Fall] ([id] INT NOT NULL, [name] NVARCHAR (255), [notiz] NVARCHAR (255), [betrag] FLOAT, [datum] DATETIME, [aktiv] BIT);", MsSql.CreateTableSql("Fall", table));
             Assert.Equal("ALTER TABLE [Fall] ADD CONSTRAINT [PK_Fall] PRIMARY KEY ([id]);", MsSql.CreatePrimaryKeySql("Fall", table));
+            // A decimal column keeps its fractional digits (plain NUMERIC has scale 0).
+            Assert.Equal("NUMERIC (18,4)", MsSql.TypeName(typeof(decimal)));
+            Assert.Equal(typeof(decimal), MsSql.GetDataType(MsSql.TypeName(typeof(decimal))));
 
             var datum = new DateTime(2021, 2, 3, 4, 5, 6);
             Assert.Equal("'O''Neil'", SqlValue.Create("O'Neil", Jet).ToString());

@@ -156,6 +156,20 @@ namespace Zalvero.Tests
         }
 
         [Fact]
+        public void ZeilenMeldenDieVersionIhresFormats()
+        {
+            Assert.Equal(Paragraph21Version.Paragraph21Plus2021, new FallLine(Ik + new string(';', 40)).Paragraph21Version);
+            Assert.Equal(Paragraph21Version.Version2024Hybrid, new IcdLine(Ik + new string(';', 12)).Paragraph21Version);
+            Assert.Equal(Paragraph21Version.Paragraph21Plus1_0, new OpsLine(Ik + new string(';', 14)).Paragraph21Version);
+            Assert.Equal(Paragraph21Version.Version2010Erweitert, new FabLine(Ik + new string(';', 8), Paragraph21Version.Version2010Erweitert).Paragraph21Version);
+
+            // An empty Modellvorhaben file takes the one layout its lines know.
+            var modellvorhaben = new ModellvorhabenFile(null, Datei("Modellvorhaben.csv"));
+            Assert.Equal(Paragraph21Version.Version2014, modellvorhaben.Version);
+            Assert.Equal(2, modellvorhaben.IndexEntgeltbereich);
+        }
+
+        [Fact]
         public void FallFileLiefertEntlassdatumEntgeltbereichUndIknr()
         {
             // The file page reads Fall without a set.

@@ -1,6 +1,7 @@
 namespace Zalvero.Grouper
 {
     using System;
+    using System.Collections.Concurrent;
     using System.Collections.Generic;
     using System.Text.RegularExpressions;
     using Common.Kataloge;
@@ -14,7 +15,7 @@ namespace Zalvero.Grouper
     {
         private static readonly object SyncRoot = new object();
         // key is the cleaned OPS code
-        private static readonly Dictionary<string, Regex> _regexCache = new Dictionary<string, Regex>();
+        private static readonly ConcurrentDictionary<string, Regex> _regexCache = new ConcurrentDictionary<string, Regex>();
         private readonly Dictionary<string, double?> _erlöse;
 
         /// <summary>
@@ -131,8 +132,8 @@ namespace Zalvero.Grouper
         private static Regex GetRegex(string opsCode)
         {
             var key = CleanOpsCode(opsCode);
-            // Double-checked insert: the outer check reads the plain Dictionary without the lock,
-            // so one read can overlap a write made under the lock.
+            // Double-checked insert: the outer check reads without the lock, which the concurrent
+            // Dictionary allows while another thread writes under the lock.
             if (!_regexCache.ContainsKey(key))
             {
                 lock (SyncRoot)
@@ -145,7 +146,7 @@ namespace Zalvero.Grouper
                         // code.
                         var pattern = Regex.Escape(key).Replace("\\*", ".");
                         var regex = new Regex(string.Format("^{0}$", pattern));
-                        _regexCache.Add(key, regex);
+                        _regexCache[key] = regex;
                     }
                 }
             }

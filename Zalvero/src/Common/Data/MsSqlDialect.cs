@@ -93,7 +93,7 @@ namespace Zalvero.Common.Data
             }
             if (type == typeof(decimal))
             {
-                return "NUMERIC";
+                return "NUMERIC (18,4)";
             }
             throw new ArgumentException("Can't translate type " + type.FullName + ".", "type");
         }

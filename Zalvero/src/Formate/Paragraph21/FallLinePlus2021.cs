@@ -78,7 +78,7 @@ namespace Zalvero.Formate.Paragraph21
 		public int IndexWohnort => 11;
 		public int IndexGeburtsjahr => 7;
 		public int IndexGeburtsmonat => 8;
-		public override Paragraph21Version Paragraph21Version => Paragraph21Version.Paragraph21Plus2019;
+		public override Paragraph21Version Paragraph21Version => Paragraph21Version.Paragraph21Plus2021;
 		public override string IK => ik;
 		public override string Standort => standort;
 		public override string Entgeltbereich => entgeltbereich;

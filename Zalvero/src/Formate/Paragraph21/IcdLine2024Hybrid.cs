@@ -34,7 +34,7 @@ namespace Zalvero.Formate.Paragraph21
 			StandortnummerBehandlungsort = GetField(fields, 12);
 		}
 
-		public override Paragraph21Version Paragraph21Version => Paragraph21Version.Version2011;
+		public override Paragraph21Version Paragraph21Version => Paragraph21Version.Version2024Hybrid;
 		public override string IK => _ik;
 		public override string Standort => _standort;
 		public override string Entgeltbereich => _entgeltbereich;

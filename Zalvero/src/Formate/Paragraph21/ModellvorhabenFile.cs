@@ -6,11 +6,11 @@ namespace Zalvero.Formate.Paragraph21
 {
     /// <summary>
     /// File of model-project records; a version that is not given or cannot be detected defaults to
-    /// Paragraph21Plus1_0.
+    /// Version2014, the one layout the lines know.
     /// </summary>
     public class ModellvorhabenFile : FalldatenParagraph21File<IModellvorhabenLine>
     {
-        private const Paragraph21Version DefaultVersion = Paragraph21Version.Paragraph21Plus1_0;
+        private const Paragraph21Version DefaultVersion = Paragraph21Version.Version2014;
         public const string NameID = "Modellvorhaben";
         public ModellvorhabenFile(IParagraph21Satz satz, string fileName, bool allowMultipleIknr = false)
             : this(satz, fileName, Formaterkennung(fileName), allowMultipleIknr)
@@ -27,7 +27,7 @@ namespace Zalvero.Formate.Paragraph21
         /// enumerated more than once.
         /// </summary>
         public ModellvorhabenFile(IParagraph21Satz satz, IEnumerable<string> lines, bool allowMultipleIknr = false)
-            : base(satz, ModellvorhabenLine.ParseCollection(lines), !lines.Any() ? Paragraph21Version.Paragraph21Plus1_0 : ModellvorhabenLine.Formaterkennung(lines.First()), allowMultipleIknr)
+            : base(satz, ModellvorhabenLine.ParseCollection(lines), !lines.Any() ? DefaultVersion : ModellvorhabenLine.Formaterkennung(lines.First()), allowMultipleIknr)
         {
         }
         /// <summary>

@@ -166,7 +166,7 @@ namespace Zalvero.Formate.Paragraph21
             Station = station;
         }
 
-        public override Paragraph21Version Paragraph21Version => Paragraph21Version.Version2005;
+        public override Paragraph21Version Paragraph21Version => Paragraph21Version.Paragraph21Plus1_0;
 
         public override string IK => _ik;
 

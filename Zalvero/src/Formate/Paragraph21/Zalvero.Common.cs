@@ -144,7 +144,7 @@ namespace Zalvero.Formate.Paragraph21
 
         public override int IndexFallnummer => 3;
 
-        public override Paragraph21Version Paragraph21Version => Paragraph21Version.Version2010;
+        public override Paragraph21Version Paragraph21Version => Paragraph21Version.Version2010Erweitert;
 
         public override string IK => _ik;
 
